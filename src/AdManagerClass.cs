@@ -1,0 +1,18 @@
+using UnityEngine;
+using GoogleMobileAds.Api;
+
+public class AdManagerClass : MonoBehaviour {
+
+	public string adUnitId;
+
+	public InterstitialAd interstitial;
+
+	public void RequestInterstitial() {
+		interstitial = new InterstitialAd(adUnitId);
+		interstitial.LoadAd(new AdRequest.Builder().Build());
+	}
+
+	public void ShowInterstitialAd() {
+		interstitial.Show();
+	}
+}
