@@ -7,8 +7,11 @@ public class AdManagerClass : MonoBehaviour {
 
 	public InterstitialAd interstitial;
 
+	public bool adFailedToLoad;
+
 	public void RequestInterstitial() {
 		interstitial = new InterstitialAd(adUnitId);
+		interstitial.OnAdFailedToLoad += (sender, args) => adFailedToLoad = true;
 		interstitial.LoadAd(new AdRequest.Builder().Build());
 	}
 

@@ -68,6 +68,8 @@ public class HighScoreScreenScript : MonoBehaviour {
 			if(advertising.interstitial.IsLoaded()){
 				adShown = true;
 				advertising.ShowInterstitialAd();
+			}else if(advertising.adFailedToLoad){
+				adShown = true;
 			}
 		}else{
 			if(!LoadingInitiated)
@@ -81,7 +83,7 @@ public class HighScoreScreenScript : MonoBehaviour {
 
 	public void BackToMainMenu(){
 
-		// This does nothing until Update has seen the ad shown.
+		// This does nothing until Update has seen the ad shown or failed to load.
 		if(LoadingInitiated){
 			AutoFade.LoadLevel("MainMenu",1,1,Color.black);
 		}

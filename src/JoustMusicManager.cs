@@ -38,7 +38,7 @@ public class JoustMusicManager : MonoBehaviour {
 			case "tension": music.clip = tension;
 				break;
 		}
-		music.volume = PlayerPrefs.GetFloat("MusicVolume");
+		music.volume = PlayerPrefs.GetFloat("MusicVolume", 1);
 		music.Play();
 	}
 }

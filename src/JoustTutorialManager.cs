@@ -164,9 +164,7 @@ public class JoustTutorialManager : MonoBehaviour {
 		screenWidth = Screen.width;
 
 		audio = GetComponent<AudioSource>();
-		// PlayerPrefs.GetFloat returns 0 for an unset key, so sound effects stay silent until a
-		// volume has been saved.
-		audio.volume = PlayerPrefs.GetFloat("SFXVolume");
+		audio.volume = PlayerPrefs.GetFloat("SFXVolume", 1);
 		
 		sliderDirection = 1;
 		indicatorSlider.value = 0;

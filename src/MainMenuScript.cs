@@ -20,7 +20,7 @@ public class MainMenuScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		Camera.main.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+		Camera.main.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume", 1);
 
 	}
 

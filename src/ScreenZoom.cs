@@ -22,7 +22,7 @@ public class ScreenZoom : MonoBehaviour {
   {
     if(zoom > 0.0f)
     {
-      camera.transform.localPosition = new Vector3(0.0f, 0.0f, Random.value * ZoomAmount * zoom) + camera.transform.position;
+      camera.transform.localPosition = new Vector3(0.0f, 0.0f, Random.value * ZoomAmount * zoom) + cameraPos;
       // Zoom(0.5) with DecreaseFactor 1 fades out after half a second.
       zoom -= Time.deltaTime * DecreaseFactor;
       if(zoom <= 0.0f)

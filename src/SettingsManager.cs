@@ -15,9 +15,9 @@ public class SettingsManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//Load Saved Info
-		Camera.main.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-		sfxSlider.value = PlayerPrefs.GetFloat ("SFXVolume");
-		musicSlider.value = PlayerPrefs.GetFloat ("MusicVolume");
+		Camera.main.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume", 1);
+		sfxSlider.value = PlayerPrefs.GetFloat ("SFXVolume", 1);
+		musicSlider.value = PlayerPrefs.GetFloat ("MusicVolume", 1);
 	}
 	
 	// Update is called once per frame

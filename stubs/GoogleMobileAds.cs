@@ -1,5 +1,7 @@
 // Stand-in for the mobile ads plug-in: only the members that AdManagerClass calls. There is no ad
-// network: an ad loads as soon as it is asked for, and showing it is reported through Debug.Log.
+// network: an ad loads as soon as it is asked for, unless it has no ad unit id, and then it fails
+// to load. Showing it is reported through Debug.Log.
+using System;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api {
@@ -19,12 +21,18 @@ namespace GoogleMobileAds.Api {
 		string adUnitId;
 		bool loaded;
 
+		public event EventHandler<EventArgs> OnAdFailedToLoad;
+
 		public InterstitialAd(string adUnitId) {
 			this.adUnitId = adUnitId;
 		}
 
 		public void LoadAd(AdRequest request) {
-			loaded = true;
+			if(string.IsNullOrEmpty(adUnitId)) {
+				OnAdFailedToLoad?.Invoke(this, EventArgs.Empty);
+			} else {
+				loaded = true;
+			}
 		}
 
 		public bool IsLoaded() {

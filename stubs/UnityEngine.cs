@@ -392,7 +392,8 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// Kept in a file in persistentDataPath, one key and value a line. An unset key reads 0.
+	/// Kept in a file in persistentDataPath, one key and value a line. An unset key reads 0, or the
+	/// default that GetFloat is given.
 	/// </summary>
 	public static class PlayerPrefs {
 
@@ -420,8 +421,8 @@ namespace UnityEngine {
 			return int.Parse(Get(key), CultureInfo.InvariantCulture);
 		}
 
-		public static float GetFloat(string key) {
-			return float.Parse(Get(key), CultureInfo.InvariantCulture);
+		public static float GetFloat(string key, float defaultValue = 0) {
+			return Read().TryGetValue(key, out string value) ? float.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
 		public static void SetInt(string key, int value) {

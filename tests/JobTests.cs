@@ -24,7 +24,7 @@ public class JobTests : GameTest {
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentPlayerHealth"));
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentOpponentHealth"));
 		Assert.Equal(1, PlayerPrefs.GetInt("CurrentDifficultyLevel"));
-		Assert.Equal(1, Count(printed, "PlayOneShot: select (volume 0, pitch 1)"));
+		Assert.Equal(1, Count(printed, "PlayOneShot: select (volume 1, pitch 1)"));
 		Assert.Equal("Joust", Application.loadedLevelName);
 		Assert.DoesNotContain("Settings", printed);
 
@@ -72,6 +72,10 @@ public class JobTests : GameTest {
 		Assert.Equal("550", Find<HighScoreScreenScript>().highScoreTexts[6].text);
 		Run("click BackToMainMenu", "wait 2.5");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+
+		Program.Start("HighScore");
+		Find<AdManagerClass>().adUnitId = "";
+		Assert.Equal("Application.LoadLevel: MainMenu\n", Run("wait 0.1", "click BackToMainMenu", "wait 2.5"));
 	}
 
 	[Fact]
@@ -137,7 +141,7 @@ public class JobTests : GameTest {
 		PlayerPrefs.SetInt("CurrentDifficultyLevel", 4);
 		TutorialAt(11);
 		printed = Run("wait 20");
-		Assert.Contains("PlayOneShot: missed (volume 0, pitch 1)", printed);
+		Assert.Contains("PlayOneShot: missed (volume 1, pitch 1)", printed);
 		Assert.Contains("ParticleSystem.Play: PlayerSparks", printed);
 		Assert.DoesNotContain("OpponentSparks", printed);
 	}
@@ -206,6 +210,7 @@ public class JobTests : GameTest {
 		Find<ScreenZoom>().Zoom(0.5f);
 		Run("wait 0.2");
 		Assert.NotEqual(rest, Camera.main.transform.position);
+		Assert.InRange(Camera.main.transform.position.z - rest.z, 0, 0.125f);
 		Run("wait 0.4");
 		Assert.Equal(rest, Camera.main.transform.position);
 		Find<ScreenShake>().Shake(0.5f);
