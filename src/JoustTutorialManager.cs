@@ -149,7 +149,6 @@ public class JoustTutorialManager : MonoBehaviour {
 
 		// Every element starts hidden; ButtonPress raises each alpha to 1 at its tutorial step.
 		opponentIndicatorCG.alpha = 0f;
-		opponentIndicatorCG.alpha = 0f;
 		playerIndicatorCG.alpha = 0f;
 		movementIndicatorCG.alpha = 0f;
 		playerHealthCG.alpha = 0f;
@@ -318,7 +317,7 @@ public class JoustTutorialManager : MonoBehaviour {
 							// about 6.2 s.
 							if(targetArea.rect.width>minTargetWidth) {
 								
-								float tempChange = (float)(targetChangeSpeed * Time.deltaTime);
+								float tempChange = targetChangeSpeed * Time.deltaTime;
 								targetArea.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,targetArea.rect.width-tempChange);
 							} else {
 								
