@@ -307,11 +307,11 @@ public class JoustTutorialManager : MonoBehaviour {
 							
 						} else {
 							Vector3 indicatorPoint = indicatorRect.transform.position;
-							Rect goodFillPoint = targetArea.rect;
+							Rect goodFillArea = targetArea.rect;
 							Vector3 rectPoint = targetArea.transform.position;
 							distanceFromCenter = Mathf.Abs(indicatorPoint.x - rectPoint.x);
 							
-							inArea = isIndicatorInArea(goodFillPoint, indicatorPoint, rectPoint);
+							inArea = isIndicatorInArea(goodFillArea, indicatorPoint, rectPoint);
 							// The target narrows by targetChangeSpeed units per second down to
 							// minTargetWidth. At 50 per second, a 360-wide target reaches 50 after
 							// about 6.2 s.
